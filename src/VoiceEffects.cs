@@ -267,4 +267,319 @@ namespace voxMod_Fm
         }
         public override byte[] Process(byte[] input, int length) => input;
     }
+
+    public class HarmonizerEffect : VoiceEffect
+    {
+        public override string Name => "Harmoniseur";
+        /// <summary>
+        /// A wide, fast sweep of the chorus delay adds voices pitched off the original.
+        /// </summary>
+        public override void ApplyEffect(int channel, ref int effectHandle)
+        {
+            effectHandle = Bass.BASS_ChannelSetFX(channel, BASSFXType.BASS_FX_BFX_CHORUS, 1);
+            var parameters = new BASS_BFX_CHORUS
+            {
+                fDryMix = EffectConfig.Get("Harmoniseur", "fDryMix"),
+                fWetMix = EffectConfig.Get("Harmoniseur", "fWetMix"),
+                fFeedback = EffectConfig.Get("Harmoniseur", "fFeedback"),
+                fMinSweep = EffectConfig.Get("Harmoniseur", "fMinSweep"),
+                fMaxSweep = EffectConfig.Get("Harmoniseur", "fMaxSweep"),
+                fRate = EffectConfig.Get("Harmoniseur", "fRate")
+            };
+            Bass.BASS_FXSetParameters(effectHandle, parameters);
+        }
+        public override byte[] Process(byte[] input, int length) => input;
+    }
+
+    public class VocoderEffect : VoiceEffect
+    {
+        public override string Name => "Vocodeur";
+        /// <summary>
+        /// A pitch shifter and then a short resonating delay, with the "Vocodeur" and "Vocodeur2"
+        /// sections; effectHandle stays untouched.
+        /// </summary>
+        public override void ApplyEffect(int channel, ref int effectHandle)
+        {
+            /* VocoderPitch */
+            var pitchHandle = Bass.BASS_ChannelSetFX(channel, BASSFXType.BASS_FX_BFX_PITCHSHIFT, 0);
+            var pitchParameters = new BASS_BFX_PITCHSHIFT
+            {
+                fPitchShift = EffectConfig.Get("Vocodeur", "fPitchShift"),
+                fSemitones = EffectConfig.Get("Vocodeur", "fSemitones")
+            };
+            Bass.BASS_FXSetParameters(pitchHandle, pitchParameters);
+
+            /* VocoderResonance */
+            var resonanceHandle = Bass.BASS_ChannelSetFX(channel, BASSFXType.BASS_FX_BFX_CHORUS, 0);
+            var resonanceParameters = new BASS_BFX_CHORUS
+            {
+                fDryMix = EffectConfig.Get("Vocodeur2", "fDryMix"),
+                fWetMix = EffectConfig.Get("Vocodeur2", "fWetMix"),
+                fFeedback = EffectConfig.Get("Vocodeur2", "fFeedback"),
+                fMinSweep = EffectConfig.Get("Vocodeur2", "fMinSweep"),
+                fMaxSweep = EffectConfig.Get("Vocodeur2", "fMaxSweep"),
+                fRate = EffectConfig.Get("Vocodeur2", "fRate")
+            };
+            Bass.BASS_FXSetParameters(resonanceHandle, resonanceParameters);
+
+        }
+        public override byte[] Process(byte[] input, int length) => input;
+    }
+
+    public class TremoloEffect : VoiceEffect
+    {
+        public override string Name => "Tremolo";
+        public override void ApplyEffect(int channel, ref int effectHandle)
+        {
+            effectHandle = Bass.BASS_ChannelSetFX(channel, BASSFXType.BASS_FX_BFX_ROTATE, 1);
+            var parameters = new BASS_BFX_ROTATE
+            {
+                fRate = EffectConfig.Get("Tremolo", "fRate")
+            };
+            Bass.BASS_FXSetParameters(effectHandle, parameters);
+        }
+        public override byte[] Process(byte[] input, int length) => input;
+    }
+
+    public class FlangerEffect : VoiceEffect
+    {
+        public override string Name => "Flanger";
+        /// <summary>
+        /// A short, slow sweep of the chorus delay, as BASS_FX's flanger preset.
+        /// </summary>
+        public override void ApplyEffect(int channel, ref int effectHandle)
+        {
+            effectHandle = Bass.BASS_ChannelSetFX(channel, BASSFXType.BASS_FX_BFX_CHORUS, 1);
+            var parameters = new BASS_BFX_CHORUS
+            {
+                fDryMix = EffectConfig.Get("Flanger", "fDryMix"),
+                fWetMix = EffectConfig.Get("Flanger", "fWetMix"),
+                fFeedback = EffectConfig.Get("Flanger", "fFeedback"),
+                fMinSweep = EffectConfig.Get("Flanger", "fMinSweep"),
+                fMaxSweep = EffectConfig.Get("Flanger", "fMaxSweep"),
+                fRate = EffectConfig.Get("Flanger", "fRate")
+            };
+            Bass.BASS_FXSetParameters(effectHandle, parameters);
+        }
+        public override byte[] Process(byte[] input, int length) => input;
+    }
+
+    public class PhaserEffect : VoiceEffect
+    {
+        public override string Name => "Phaser";
+        public override void ApplyEffect(int channel, ref int effectHandle)
+        {
+            effectHandle = Bass.BASS_ChannelSetFX(channel, BASSFXType.BASS_FX_BFX_PHASER, 1);
+            var parameters = new BASS_BFX_PHASER
+            {
+                fDryMix = EffectConfig.Get("Phaser", "fDryMix"),
+                fWetMix = EffectConfig.Get("Phaser", "fWetMix"),
+                fRate = EffectConfig.Get("Phaser", "fRate"),
+                fRange = EffectConfig.Get("Phaser", "fRange"),
+                fFreq = EffectConfig.Get("Phaser", "fFreq")
+            };
+            Bass.BASS_FXSetParameters(effectHandle, parameters);
+        }
+        public override byte[] Process(byte[] input, int length) => input;
+    }
+
+    public class AutoTuneEffect : VoiceEffect
+    {
+        public override string Name => "Auto-Tune";
+        public override void ApplyEffect(int channel, ref int effectHandle)
+        {
+            effectHandle = Bass.BASS_ChannelSetFX(channel, BASSFXType.BASS_FX_BFX_PITCHSHIFT, 1);
+            var parameters = new BASS_BFX_PITCHSHIFT
+            {
+                fPitchShift = EffectConfig.Get("Auto-Tune", "fPitchShift"),
+                fSemitones = EffectConfig.Get("Auto-Tune", "fSemitones")
+            };
+            Bass.BASS_FXSetParameters(effectHandle, parameters);
+        }
+        public override byte[] Process(byte[] input, int length) => input;
+    }
+
+    public class DemonEffect : VoiceEffect
+    {
+        public override string Name => "Démon";
+        /// <summary>
+        /// The voice is lowered and then distorted, with the "Démon" and "Démon2" sections;
+        /// effectHandle stays untouched.
+        /// </summary>
+        public override void ApplyEffect(int channel, ref int effectHandle)
+        {
+            /* DemonPitch */
+            var pitchHandle = Bass.BASS_ChannelSetFX(channel, BASSFXType.BASS_FX_BFX_PITCHSHIFT, 0);
+            var pitchParameters = new BASS_BFX_PITCHSHIFT
+            {
+                fPitchShift = EffectConfig.Get("Démon", "fPitchShift")
+            };
+            Bass.BASS_FXSetParameters(pitchHandle, pitchParameters);
+
+            /* DemonDistortion */
+            var distortionHandle = Bass.BASS_ChannelSetFX(channel, BASSFXType.BASS_FX_BFX_DISTORTION, 0);
+            var distortionParameters = new BASS_BFX_DISTORTION
+            {
+                fDrive = EffectConfig.Get("Démon2", "fDrive"),
+                fDryMix = EffectConfig.Get("Démon2", "fDryMix"),
+                fWetMix = EffectConfig.Get("Démon2", "fWetMix"),
+                fFeedback = EffectConfig.Get("Démon2", "fFeedback"),
+                fVolume = EffectConfig.Get("Démon2", "fVolume")
+            };
+            Bass.BASS_FXSetParameters(distortionHandle, distortionParameters);
+
+        }
+        public override byte[] Process(byte[] input, int length) => input;
+    }
+
+    public class BabyEffect : VoiceEffect
+    {
+        public override string Name => "Baby";
+        public override void ApplyEffect(int channel, ref int effectHandle)
+        {
+            effectHandle = Bass.BASS_ChannelSetFX(channel, BASSFXType.BASS_FX_BFX_PITCHSHIFT, 1);
+            var parameters = new BASS_BFX_PITCHSHIFT
+            {
+                fPitchShift = EffectConfig.Get("Baby", "fPitchShift")
+            };
+            Bass.BASS_FXSetParameters(effectHandle, parameters);
+        }
+        public override byte[] Process(byte[] input, int length) => input;
+    }
+
+    public class GiantEffect : VoiceEffect
+    {
+        public override string Name => "Giant";
+        /// <summary>
+        /// The voice is lowered and then given a large room, with the "Giant" and "Giant2" sections;
+        /// effectHandle stays untouched.
+        /// </summary>
+        public override void ApplyEffect(int channel, ref int effectHandle)
+        {
+            /* GiantPitch */
+            var pitchHandle = Bass.BASS_ChannelSetFX(channel, BASSFXType.BASS_FX_BFX_PITCHSHIFT, 0);
+            var pitchParameters = new BASS_BFX_PITCHSHIFT
+            {
+                fPitchShift = EffectConfig.Get("Giant", "fPitchShift")
+            };
+            Bass.BASS_FXSetParameters(pitchHandle, pitchParameters);
+
+            /* GiantReverb */
+            var reverbHandle = Bass.BASS_ChannelSetFX(channel, BASSFXType.BASS_FX_BFX_FREEVERB, 0);
+            var reverbParameters = new BASS_BFX_FREEVERB
+            {
+                fDryMix = EffectConfig.Get("Giant2", "fDryMix"),
+                fWetMix = EffectConfig.Get("Giant2", "fWetMix"),
+                fRoomSize = EffectConfig.Get("Giant2", "fRoomSize"),
+                fDamp = EffectConfig.Get("Giant2", "fDamp")
+            };
+            Bass.BASS_FXSetParameters(reverbHandle, reverbParameters);
+
+        }
+        public override byte[] Process(byte[] input, int length) => input;
+    }
+
+    public class CompressorEffect : VoiceEffect
+    {
+        public override string Name => "Compresseur";
+        public override void ApplyEffect(int channel, ref int effectHandle)
+        {
+            effectHandle = Bass.BASS_ChannelSetFX(channel, BASSFXType.BASS_FX_BFX_COMPRESSOR2, 1);
+            var parameters = new BASS_BFX_COMPRESSOR2
+            {
+                fGain = EffectConfig.Get("Compresseur", "fGain"),
+                fThreshold = EffectConfig.Get("Compresseur", "fThreshold"),
+                fRatio = EffectConfig.Get("Compresseur", "fRatio"),
+                fAttack = EffectConfig.Get("Compresseur", "fAttack"),
+                fRelease = EffectConfig.Get("Compresseur", "fRelease")
+            };
+            Bass.BASS_FXSetParameters(effectHandle, parameters);
+        }
+        public override byte[] Process(byte[] input, int length) => input;
+    }
+
+    public class PitchShiftEffect : VoiceEffect
+    {
+        public override string Name => "Pitch Shift";
+        public override void ApplyEffect(int channel, ref int effectHandle)
+        {
+            effectHandle = Bass.BASS_ChannelSetFX(channel, BASSFXType.BASS_FX_BFX_PITCHSHIFT, 1);
+            var parameters = new BASS_BFX_PITCHSHIFT
+            {
+                fPitchShift = EffectConfig.Get("Pitch Shift", "fPitchShift"),
+                fSemitones = EffectConfig.Get("Pitch Shift", "fSemitones")
+            };
+            Bass.BASS_FXSetParameters(effectHandle, parameters);
+        }
+        public override byte[] Process(byte[] input, int length) => input;
+    }
+
+    public class LowPassEffect : VoiceEffect
+    {
+        public override string Name => "Low Pass";
+        public override void ApplyEffect(int channel, ref int effectHandle)
+        {
+            effectHandle = Bass.BASS_ChannelSetFX(channel, BASSFXType.BASS_FX_BFX_BQF, 1);
+            var parameters = new BASS_BFX_BQF
+            {
+                lFilter = BASSBFXBQF.BASS_BFX_BQF_LOWPASS,
+                fCenter = EffectConfig.Get("Low Pass", "fCenter"),
+                fQ = EffectConfig.Get("Low Pass", "fQ")
+            };
+            Bass.BASS_FXSetParameters(effectHandle, parameters);
+        }
+        public override byte[] Process(byte[] input, int length) => input;
+    }
+
+    public class HighPassEffect : VoiceEffect
+    {
+        public override string Name => "High Pass";
+        public override void ApplyEffect(int channel, ref int effectHandle)
+        {
+            effectHandle = Bass.BASS_ChannelSetFX(channel, BASSFXType.BASS_FX_BFX_BQF, 1);
+            var parameters = new BASS_BFX_BQF
+            {
+                lFilter = BASSBFXBQF.BASS_BFX_BQF_HIGHPASS,
+                fCenter = EffectConfig.Get("High Pass", "fCenter"),
+                fQ = EffectConfig.Get("High Pass", "fQ")
+            };
+            Bass.BASS_FXSetParameters(effectHandle, parameters);
+        }
+        public override byte[] Process(byte[] input, int length) => input;
+    }
+
+    public class DelayEffect : VoiceEffect
+    {
+        public override string Name => "Delay";
+        public override void ApplyEffect(int channel, ref int effectHandle)
+        {
+            effectHandle = Bass.BASS_ChannelSetFX(channel, BASSFXType.BASS_FX_BFX_ECHO4, 1);
+            var parameters = new BASS_BFX_ECHO4
+            {
+                fDryMix = EffectConfig.Get("Delay", "fDryMix"),
+                fWetMix = EffectConfig.Get("Delay", "fWetMix"),
+                fFeedback = EffectConfig.Get("Delay", "fFeedback"),
+                fDelay = EffectConfig.Get("Delay", "fDelay")
+            };
+            Bass.BASS_FXSetParameters(effectHandle, parameters);
+        }
+        public override byte[] Process(byte[] input, int length) => input;
+    }
+
+    public class ParametricEQEffect : VoiceEffect
+    {
+        public override string Name => "Parametric EQ";
+        public override void ApplyEffect(int channel, ref int effectHandle)
+        {
+            effectHandle = Bass.BASS_ChannelSetFX(channel, BASSFXType.BASS_FX_BFX_PEAKEQ, 1);
+            var parameters = new BASS_BFX_PEAKEQ
+            {
+                fCenter = EffectConfig.Get("Parametric EQ", "fCenter"),
+                fBandwidth = EffectConfig.Get("Parametric EQ", "fBandwidth"),
+                fGain = EffectConfig.Get("Parametric EQ", "fGain")
+            };
+            Bass.BASS_FXSetParameters(effectHandle, parameters);
+        }
+        public override byte[] Process(byte[] input, int length) => input;
+    }
 }
