@@ -50,6 +50,10 @@ namespace voxMod_Fm
             // the method group straight to BASS_RecordStart would create a temporary delegate that
             // the garbage collector could reclaim while native code still calls it.
             this.recordProc = RecordProc;
+            // The designer's AutoScaleDimensions were measured with Segoe UI 9, the default font
+            // since .NET Core 3.0; with net48's smaller default the form shrinks and the buttons'
+            // text no longer fits.
+            this.Font = new Font("Segoe UI", 9F);
             InitializeComponent();
             // This runs after InitializeComponent so the saved values override the designer's.
             // StartPosition is Manual, so Location is honoured.

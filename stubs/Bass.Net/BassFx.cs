@@ -150,7 +150,10 @@ namespace Un4seen.Bass.AddOn.Fx
             switch (parameters)
             {
                 case BASS_BFX_PITCHSHIFT p:
-                    return new PitchShiftVocoderEffect(freq, p.fPitchShift * Math.Pow(2, p.fSemitones / 12), p.lFFTsize, p.lFFTsize / p.lOsamp).Process;
+                    // NWaves' phase vocoder gives out 4π/3 times the level it takes in; BASS_FX's
+                    // keeps the level.
+                    var shifter = new PitchShiftVocoderEffect(freq, p.fPitchShift * Math.Pow(2, p.fSemitones / 12), p.lFFTsize, p.lFFTsize / p.lOsamp);
+                    return x => shifter.Process(x) * 3 / (4 * (float)Math.PI);
                 case BASS_BFX_ECHO4 p:
                     // BASS gives dry·x + wet·d, d being the delayed sum of x and fFeedback·d;
                     // NWaves mixes the input with that sum, so its mix is worked back from it.
@@ -170,7 +173,7 @@ namespace Un4seen.Bass.AddOn.Fx
                 case BASS_BFX_DISTORTION p:
                     var clipper = new DistortionEffect(DistortionMode.SoftClipping, 20 * p.fDrive, 0);
                     float last = 0;
-                    return x => p.fVolume * (p.fDryMix * x + p.fWetMix * (last = clipper.Process(x + p.fFeedback * last)));
+                    return x => last = p.fVolume * (p.fDryMix * x + p.fWetMix * clipper.Process(x) + p.fFeedback * last);
                 case BASS_BFX_COMPRESSOR2 p:
                     return new DynamicsProcessor(DynamicsMode.Compressor, freq, p.fThreshold, p.fRatio, p.fGain, p.fAttack / 1000, p.fRelease / 1000).Process;
                 case BASS_BFX_BQF p when p.lFilter == BASSBFXBQF.BASS_BFX_BQF_HIGHPASS:

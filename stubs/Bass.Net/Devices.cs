@@ -230,15 +230,16 @@ namespace Un4seen.Bass
             file = new FileStream(path, FileMode.Create, FileAccess.Write, FileShare.Read);
             writer = new BinaryWriter(file);
             writer.Write(Encoding.ASCII.GetBytes("RIFF"));
-            writer.Write(36);
+            writer.Write(38);
             writer.Write(Encoding.ASCII.GetBytes("WAVEfmt "));
-            writer.Write(16);
+            writer.Write(18);
             writer.Write((short)3);
             writer.Write((short)chans);
             writer.Write(freq);
             writer.Write(freq * chans * 4);
             writer.Write((short)(chans * 4));
             writer.Write((short)32);
+            writer.Write((short)0);
             writer.Write(Encoding.ASCII.GetBytes("data"));
             writer.Write(0);
         }
@@ -251,8 +252,8 @@ namespace Un4seen.Bass
             long length = file.Length;
             file.Position = 4;
             writer.Write((int)(length - 8));
-            file.Position = 40;
-            writer.Write((int)(length - 44));
+            file.Position = 42;
+            writer.Write((int)(length - 46));
             file.Position = length;
             writer.Flush();
         }
