@@ -217,7 +217,7 @@ namespace Un4seen.Bass.AddOn.Fx
                 new CombFeedbackFilter(441 * freq / 44100, 1, -0.5),
                 new NWaves.Filters.OnePole.LowPassFilter(0.5 - 0.45 * p.fDamp)
             });
-            return x => p.fDryMix * x + p.fWetMix * tail.Process(combs.Sum(comb => comb.Process(x)) / combs.Length);
+            return x => p.fDryMix * x + p.fWetMix * tail.Process(combs.Sum(comb => comb.Process(x)));
         }
     }
 }
