@@ -116,8 +116,8 @@ namespace voxMod_Fm.Tests
                 equalizer.Controls.OfType<TrackBar>().ElementAt(5).Value = 15;
                 Pump(100);
             });
-            Assert.True(Level(output, 1000, 0.25, 0.4) > 3 * Level(app.Mic, 1000, 0.25, 0.4));
-            Assert.True(Level(output, 200, 0.25, 0.4) < 1.2 * Level(app.Mic, 200, 0.25, 0.4));
+            Assert.True(Level(output, 1000, 0.3, 0.4) > 3 * Level(app.Mic, 1000, 0.3, 0.4));
+            Assert.True(Level(output, 200, 0.3, 0.4) < 1.2 * Level(app.Mic, 200, 0.3, 0.4));
         }
 
         [Fact]
