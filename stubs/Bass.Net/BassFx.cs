@@ -171,6 +171,8 @@ namespace Un4seen.Bass.AddOn.Fx
                         .SampledAt(freq);
                     return new FlangerEffect(freq, sweep, Math.Max(p.fMinSweep, p.fMaxSweep) / 1000, 1, p.fFeedback) { Wet = p.fWetMix, Dry = p.fDryMix }.Process;
                 case BASS_BFX_DISTORTION p:
+                    // Each step of fDrive drives the clipper 20 dB harder; fFeedback feeds the
+                    // output back in.
                     var clipper = new DistortionEffect(DistortionMode.SoftClipping, 20 * p.fDrive, 0);
                     float last = 0;
                     return x => last = p.fVolume * (p.fDryMix * x + p.fWetMix * clipper.Process(x) + p.fFeedback * last);
