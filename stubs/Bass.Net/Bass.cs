@@ -110,6 +110,12 @@ namespace Un4seen.Bass
                 return channels.TryGetValue(handle, out var channel) ? channel as T : null;
         }
 
+        private static List<T> All<T>() where T : Channel
+        {
+            lock (channels)
+                return channels.Values.OfType<T>().ToList();
+        }
+
         public static BASSError BASS_ErrorGetCode() => error;
 
         public static bool BASS_SetConfig(BASSConfig option, int newvalue)
@@ -156,9 +162,8 @@ namespace Un4seen.Bass
         {
             if (!initialized)
                 return Fail(BASSError.BASS_ERROR_INIT, false);
-            lock (channels)
-                foreach (var stream in channels.Values.OfType<PushStream>().ToList())
-                    BASS_StreamFree(stream.Handle);
+            foreach (var stream in All<PushStream>())
+                BASS_StreamFree(stream.Handle);
             initialized = false;
             return Ok(true);
         }
@@ -167,12 +172,13 @@ namespace Un4seen.Bass
         {
             if (!recordInitialized)
                 return Fail(BASSError.BASS_ERROR_INIT, false);
-            lock (channels)
-                foreach (var recording in channels.Values.OfType<Recording>().ToList())
-                {
-                    recording.Stop();
+            // A recording is stopped outside the lock: its thread takes the lock to push data.
+            foreach (var recording in All<Recording>())
+            {
+                recording.Stop();
+                lock (channels)
                     channels.Remove(recording.Handle);
-                }
+            }
             recordInitialized = false;
             return Ok(true);
         }
@@ -275,11 +281,11 @@ namespace Un4seen.Bass
         {
             Fx? effect;
             lock (channels)
-                effects.TryGetValue(fx, out effect);
-            if (effect == null || effect.Stream.Handle != handle)
-                return Fail(BASSError.BASS_ERROR_HANDLE, false);
-            lock (channels)
+            {
+                if (!effects.TryGetValue(fx, out effect) || effect.Stream.Handle != handle)
+                    return Fail(BASSError.BASS_ERROR_HANDLE, false);
                 effects.Remove(fx);
+            }
             effect.Stream.Remove(effect);
             return Ok(true);
         }
