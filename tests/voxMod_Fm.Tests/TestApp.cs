@@ -24,6 +24,12 @@ namespace voxMod_Fm.Tests
         public MainForm Form = null!;
         private readonly string previousFolder = Environment.CurrentDirectory;
 
+        // Program's startup settings, applied once before any form, as Main does. They open the
+        // display first and keep it, so Xvfb never resets as its last client leaves while the
+        // first form connects, which failed every test with "Could not open display".
+        static TestApp() =>
+            typeof(MainForm).Assembly.GetType("voxMod_Fm.ApplicationConfiguration")!.GetMethod("Initialize")!.Invoke(null, null);
+
         public TestApp()
         {
             Directory.CreateDirectory(Folder);
