@@ -114,8 +114,9 @@ namespace voxMod_Fm
                     cmbInputDevices.Items.Add($"{i}: {info.name}");
             }
 
+            // Output device 0 is BASS's no-sound device, so output devices start at 1.
             int outputDevices = Bass.BASS_GetDeviceCount();
-            for (int i = 0; i < outputDevices; i++)
+            for (int i = 1; i < outputDevices; i++)
             {
                 var info = Bass.BASS_GetDeviceInfo(i);
                 if (info.IsEnabled)
@@ -452,6 +453,7 @@ namespace voxMod_Fm
                     if (outputChannel != 0)
                     {
                         Bass.BASS_ChannelStop(outputChannel);
+                        Bass.BASS_StreamFree(outputChannel);
                         outputChannel = 0;
                     }
 

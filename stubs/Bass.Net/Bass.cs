@@ -1,7 +1,8 @@
 // Stand-in for Un4seen's Bass.Net and BASS, which no registry serves, holding only the members that
-// voxMod calls. Its one recording device plays a WAV file (VOXMOD_MIC, default mic.wav) and its one
-// output device writes what a playing stream gives it to a WAV file (VOXMOD_SPEAKER, default
-// speaker.wav), through the stream's effects (BassFx.cs).
+// voxMod calls. Its one recording device plays a WAV file (VOXMOD_MIC, default mic.wav) and its
+// output device 1 writes what a playing stream gives it to a WAV file (VOXMOD_SPEAKER, default
+// speaker.wav), through the stream's effects (BassFx.cs). Output device 0 is BASS's no-sound
+// device.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -75,7 +76,9 @@ namespace Un4seen.Bass
     public static class Bass
     {
         [ThreadStatic] private static BASSError error;
-        private static bool initialized;
+        private static readonly string[] outputs = { "No sound", "Stand-in speaker (VOXMOD_SPEAKER)" };
+        private static readonly HashSet<int> initialized = new();
+        private static int device;
         private static bool recordInitialized;
         private static int lastHandle;
         private static readonly Dictionary<int, Channel> channels = new();
@@ -127,26 +130,30 @@ namespace Un4seen.Bass
 
         public static bool BASS_SetConfig(BASSConfig option, bool newvalue) => Ok(true);
 
-        public static int BASS_GetDeviceCount() => 1;
+        public static int BASS_GetDeviceCount() => outputs.Length;
 
         public static int BASS_RecordGetDeviceCount() => 1;
 
         public static BASS_DEVICEINFO BASS_GetDeviceInfo(int device) =>
-            device == 0 ? Ok(new BASS_DEVICEINFO { name = "Stand-in speaker (VOXMOD_SPEAKER)" }) : Fail<BASS_DEVICEINFO>(BASSError.BASS_ERROR_DEVICE, null!);
+            device >= 0 && device < outputs.Length ? Ok(new BASS_DEVICEINFO { name = outputs[device] }) : Fail<BASS_DEVICEINFO>(BASSError.BASS_ERROR_DEVICE, null!);
 
         public static BASS_DEVICEINFO BASS_RecordGetDeviceInfo(int device) =>
             device == 0 ? Ok(new BASS_DEVICEINFO { name = "Stand-in microphone (VOXMOD_MIC)" }) : Fail<BASS_DEVICEINFO>(BASSError.BASS_ERROR_DEVICE, null!);
 
         /// <summary>
-        /// -1 is the default device, which is the only one, 0.
+        /// -1 is the default device, the speaker, 1. The device last initialised is the one that
+        /// new streams play on.
         /// </summary>
         public static bool BASS_Init(int device, int freq, BASSInit flags, IntPtr win)
         {
-            if (device < -1 || device > 0)
+            if (device == -1)
+                device = 1;
+            if (device < 0 || device >= outputs.Length)
                 return Fail(BASSError.BASS_ERROR_DEVICE, false);
-            if (initialized)
+            if (!initialized.Add(device))
                 return Fail(BASSError.BASS_ERROR_ALREADY, false);
-            return Ok(initialized = true);
+            Bass.device = device;
+            return Ok(true);
         }
 
         public static bool BASS_RecordInit(int device)
@@ -158,13 +165,15 @@ namespace Un4seen.Bass
             return Ok(recordInitialized = true);
         }
 
+        /// <summary>
+        /// Frees the current device and its streams.
+        /// </summary>
         public static bool BASS_Free()
         {
-            if (!initialized)
+            if (!initialized.Remove(device))
                 return Fail(BASSError.BASS_ERROR_INIT, false);
-            foreach (var stream in All<PushStream>())
+            foreach (var stream in All<PushStream>().Where(stream => stream.Device == device))
                 BASS_StreamFree(stream.Handle);
-            initialized = false;
             return Ok(true);
         }
 
@@ -185,9 +194,9 @@ namespace Un4seen.Bass
 
         public static int BASS_StreamCreatePush(int freq, int chans, BASSFlag flags, IntPtr user)
         {
-            if (!initialized)
+            if (!initialized.Contains(device))
                 return Fail(BASSError.BASS_ERROR_INIT, 0);
-            return Ok(Add(new PushStream(freq, chans)));
+            return Ok(Add(new PushStream(freq, chans, device)));
         }
 
         /// <summary>

@@ -92,21 +92,24 @@ namespace Un4seen.Bass
 
     /// <summary>
     /// While playing, every update period the speaker takes what was pushed, runs it through the
-    /// stream's effects and appends it to the speaker's WAV file.
+    /// stream's effects and appends it to the speaker's WAV file; the no-sound device, 0, writes
+    /// nothing.
     /// </summary>
     internal sealed class PushStream : Channel
     {
         public readonly int Freq;
         public readonly int Chans;
+        public readonly int Device;
         public readonly List<Fx> Chain = new();
         private readonly List<float> queue = new();
         private volatile bool running;
         private Thread? thread;
 
-        public PushStream(int freq, int chans)
+        public PushStream(int freq, int chans, int device)
         {
             Freq = freq;
             Chans = chans;
+            Device = device;
         }
 
         /// <summary>
@@ -153,7 +156,7 @@ namespace Un4seen.Bass
         private void Run()
         {
             var path = Environment.GetEnvironmentVariable("VOXMOD_SPEAKER") ?? "speaker.wav";
-            using var writer = new WavWriter(path, Freq, Chans);
+            using var writer = Device == 0 ? null : new WavWriter(path, Freq, Chans);
             do
             {
                 Thread.Sleep(Bass.UpdatePeriod);
@@ -172,7 +175,7 @@ namespace Un4seen.Bass
                     for (int i = 0; i < block.Length; i++)
                         block[i] = processors[i % Chans](block[i]);
                 }
-                writer.Write(block);
+                writer?.Write(block);
             } while (running);
         }
 

@@ -14,7 +14,7 @@ namespace voxMod_Fm.Tests
         {
             using var app = new TestApp();
             Assert.Equal(new[] { "0: Stand-in microphone (VOXMOD_MIC)" }, app.Get<ComboBox>("cmbInputDevices").Items.Cast<string>());
-            Assert.Equal(new[] { "0: Stand-in speaker (VOXMOD_SPEAKER)" }, app.Get<ComboBox>("cmbOutputDevices").Items.Cast<string>());
+            Assert.Equal(new[] { "1: Stand-in speaker (VOXMOD_SPEAKER)" }, app.Get<ComboBox>("cmbOutputDevices").Items.Cast<string>());
             var effects = app.Get<ComboBox>("cmbVoiceEffects");
             Assert.Equal(27, effects.Items.Count);
             Assert.Equal("Normal", effects.SelectedItem);
