@@ -18,11 +18,9 @@ namespace voxMod_Fm
         {
             try
             {
-                // ConfigPath is already absolute, so Path.Combine returns it unchanged.
-                var path = Path.Combine(AppContext.BaseDirectory, ConfigPath);
-                if (File.Exists(path))
+                if (File.Exists(ConfigPath))
                 {
-                    var json = File.ReadAllText(path);
+                    var json = File.ReadAllText(ConfigPath);
                     // A missing, unreadable or malformed file, or a JSON null, leaves an empty
                     // cache, so every lookup falls back to its default.
                     _cache = JsonSerializer.Deserialize<Dictionary<string, Dictionary<string, float>>>(json) ?? new();
