@@ -355,10 +355,9 @@ namespace voxMod_Fm
                 if (inputChannel == 0)
                     throw new Exception($"Recording start error: {Bass.BASS_ErrorGetCode()}");
 
-                VoiceEffect? effect = selectedEffect;
-                if (effect != null)
+                if (selectedEffect != null)
                 {
-                    ApplyEffect(effect);
+                    ApplyEffect(selectedEffect);
                 }
                 else
                 {
