@@ -31,7 +31,7 @@ namespace voxMod_Fm
         private readonly string configPath = "frm_config.json";
         private int inputChannel;
         private int outputChannel;
-        private int currentEffect;
+        private int currentEffectHandle;
         private Dictionary<string, VoiceEffect> voiceEffects = new();
         private VoiceEffect? selectedEffect;
         private bool isRecording;
@@ -417,13 +417,13 @@ namespace voxMod_Fm
 
                 // Only one effect handle is tracked. The previous one is removed before the new
                 // effect writes its handle back through ref, and 0 means no effect is attached.
-                if (currentEffect != 0)
+                if (currentEffectHandle != 0)
                 {
-                    Bass.BASS_ChannelRemoveFX(outputChannel, currentEffect);
-                    currentEffect = 0;
+                    Bass.BASS_ChannelRemoveFX(outputChannel, currentEffectHandle);
+                    currentEffectHandle = 0;
                 }
 
-                effect.ApplyEffect(outputChannel, ref currentEffect);
+                effect.ApplyEffect(outputChannel, ref currentEffectHandle);
 
                 UpdateStatus($"🎛️ Effect applied: {effect.Name}");
             }
