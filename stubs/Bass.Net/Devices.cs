@@ -13,10 +13,29 @@ using Un4seen.Bass.AddOn.Fx;
 
 namespace Un4seen.Bass
 {
+    /// <summary>
+    /// A channel's work runs on a thread of its own until the channel is stopped.
+    /// </summary>
     internal abstract class Channel
     {
         public int Handle;
-        public abstract void Stop();
+        protected volatile bool running;
+        private Thread? thread;
+
+        protected void StartThread(ThreadStart work, string name)
+        {
+            running = true;
+            thread = new Thread(work) { IsBackground = true, Name = name };
+            thread.Start();
+        }
+
+        public void Stop()
+        {
+            running = false;
+            if (thread != null && thread != Thread.CurrentThread)
+                thread.Join();
+            thread = null;
+        }
     }
 
     /// <summary>
@@ -30,8 +49,6 @@ namespace Un4seen.Bass
         private readonly int chans;
         private readonly RECORDPROC proc;
         private readonly IntPtr user;
-        private volatile bool running;
-        private Thread? thread;
 
         public Recording(float[] samples, int freq, int chans, RECORDPROC proc, IntPtr user)
         {
@@ -42,12 +59,7 @@ namespace Un4seen.Bass
             this.user = user;
         }
 
-        public void Start()
-        {
-            running = true;
-            thread = new Thread(Run) { IsBackground = true, Name = "Stand-in microphone" };
-            thread.Start();
-        }
+        public void Start() => StartThread(Run, "Stand-in microphone");
 
         private void Run()
         {
@@ -81,13 +93,6 @@ namespace Un4seen.Bass
                 pinned.Free();
             }
         }
-
-        public override void Stop()
-        {
-            running = false;
-            if (thread != null && thread != Thread.CurrentThread)
-                thread.Join();
-        }
     }
 
     /// <summary>
@@ -102,8 +107,6 @@ namespace Un4seen.Bass
         public readonly int Device;
         public readonly List<Fx> Chain = new();
         private readonly List<float> queue = new();
-        private volatile bool running;
-        private Thread? thread;
 
         public PushStream(int freq, int chans, int device)
         {
@@ -146,11 +149,8 @@ namespace Un4seen.Bass
 
         public void Play()
         {
-            if (running)
-                return;
-            running = true;
-            thread = new Thread(Run) { IsBackground = true, Name = "Stand-in speaker" };
-            thread.Start();
+            if (!running)
+                StartThread(Run, "Stand-in speaker");
         }
 
         private void Run()
@@ -177,14 +177,6 @@ namespace Un4seen.Bass
                 }
                 writer?.Write(block);
             } while (running);
-        }
-
-        public override void Stop()
-        {
-            running = false;
-            if (thread != null && thread != Thread.CurrentThread)
-                thread.Join();
-            thread = null;
         }
     }
 
